@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Web;
 using System.Web.Mvc;
-
-using LINQtoCSV;
 
 using GeocodingService.Services;
 using GeocodingService.Models;
@@ -16,6 +15,17 @@ namespace GeocodingService.Controllers
     {
         public ActionResult StartGeocode()
         {
+            return View();
+        }
+
+        [HttpPost]
+        public ActionResult StartGeocode(HttpPostedFileBase file)
+        {
+            var lines = new StreamReader(file.InputStream).ReadToEnd().Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            var names = lines[0].Split(',');
+            var data = lines.Skip(1).Select(l => (IDictionary<object, object>)names.Zip(l.Split(','), (n, v) => new { n, v }).ToDictionary(p => (object)p.n, p => (object)p.v)).ToList();
+            Session["data"] = new { data };
+            TempData["message"] = data.Count + " records uploaded.";
             return View();
         }
 
@@ -80,8 +90,8 @@ namespace GeocodingService.Controllers
                 }
                 // Decrementing to zero makes the MVC runtime call GeocodeCompleted with the
                 // Parameters set above, so both parameters must be set before this line.
-                AsyncManager.OutstandingOperations.Decrement();
                 Session["data"] = null;
+                AsyncManager.OutstandingOperations.Decrement();
             });
             var taskId = Guid.NewGuid();
             geocoder.geocodeAsync(data, taskId);

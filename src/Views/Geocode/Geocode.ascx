@@ -1,0 +1,9 @@
+<%@ Control Inherits="System.Web.Mvc.ViewUserControl" %>
+<% if (Model == null) { %><%: TempData["message"] %><% } else { %>
+<p><%: ViewData["DataCount"] %> records geocoded.</p>
+<table>
+<% foreach (System.Collections.Generic.IDictionary<object, object> record in (System.Collections.IEnumerable)Model) { %>
+<tr><% foreach (var value in record.Values) { %><td><%: value %></td><% } %></tr>
+<% } %>
+</table>
+<% } %>
