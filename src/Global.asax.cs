@@ -1,6 +1,7 @@
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Routing;
+using System.Web.SessionState;
 
 namespace GeocodingService
 {
@@ -8,7 +9,22 @@ namespace GeocodingService
     {
         protected void Application_Start()
         {
+            // Mono ignores [SessionState]; read-only, Geocode lets CheckStatus and CancelProcess run.
+            RouteTable.Routes.MapRoute("Geocode", "Geocode/Geocode", new { controller = "Geocode", action = "Geocode" }).RouteHandler = new ReadOnlySessionRouteHandler();
             RouteTable.Routes.MapRoute("Default", "{controller}/{action}");
         }
+    }
+
+    public class ReadOnlySessionRouteHandler : IRouteHandler
+    {
+        public IHttpHandler GetHttpHandler(RequestContext requestContext)
+        {
+            return new ReadOnlySessionMvcHandler(requestContext);
+        }
+    }
+
+    public class ReadOnlySessionMvcHandler : MvcHandler, IReadOnlySessionState
+    {
+        public ReadOnlySessionMvcHandler(RequestContext requestContext) : base(requestContext) { }
     }
 }

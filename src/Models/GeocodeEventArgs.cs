@@ -10,10 +10,7 @@ namespace GeocodingService.Models
     public class GeocodeProgressChangedEventArgs : ProgressChangedEventArgs
     {
         public GeocodeProgressChangedEventArgs(string status, int progressPercentage, object userState)
-            : base(progressPercentage, userState)
-        {
-            Status = status;
-        }
+            : base(progressPercentage, userState) { Status = status; }
 
         public string Status { get; private set; }
     }
@@ -23,10 +20,7 @@ namespace GeocodingService.Models
         private IEnumerable<IDictionary<object, object>> data;
 
         public GeocodeCompletedEventArgs(IEnumerable<IDictionary<object, object>> data, Exception error, bool cancelled, object userState)
-            : base(error, cancelled, userState)
-        {
-            this.data = data;
-        }
+            : base(error, cancelled, userState) { this.data = data; }
 
         public IEnumerable<IDictionary<object, object>> Data
         {

@@ -23,13 +23,11 @@ namespace GeocodingService.Services
                 Exception error = null;
                 try
                 {
-                    var client = new WebClient();
                     for (int i = 0; i < records.Count && !cancelled; i++)
                     {
-                        var address = string.Join(", ", records[i].Values);
-                        var answer = client.DownloadString(WebConfigurationManager.AppSettings["GeocoderUrl"] + Uri.EscapeDataString(address)).Split(',');
-                        records[i]["Latitude"] = answer[0];
-                        records[i]["Longitude"] = answer.Length > 1 ? answer[1] : "";
+                        var answer = new WebClient().DownloadString(WebConfigurationManager.AppSettings["GeocoderUrl"] + Uri.EscapeDataString(string.Join(", ", records[i].Values))).Split(',');
+                        records[i]["Latitude"] = answer.First();
+                        records[i]["Longitude"] = answer.Last();
                         geocodeProgressChanged(new GeocodeProgressChangedEventArgs("Geocoded " + (i + 1) + " of " + records.Count, (i + 1) * 100 / records.Count, taskId));
                     }
                 }

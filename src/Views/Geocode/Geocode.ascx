@@ -2,7 +2,7 @@
 <% if (Model == null) { %><%: TempData["message"] %><% } else { %>
 <p><%: ViewData["DataCount"] %> records geocoded.</p>
 <table>
-<% foreach (System.Collections.Generic.IDictionary<object, object> record in (System.Collections.IEnumerable)Model) { %>
+<% foreach (IDictionary record in (IEnumerable)Model) { %>
 <tr><% foreach (var value in record.Values) { %><td><%: value %></td><% } %></tr>
 <% } %>
 </table>
