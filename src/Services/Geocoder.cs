@@ -23,9 +23,10 @@ namespace GeocodingService.Services
                 Exception error = null;
                 try
                 {
+                    var client = new WebClient();
                     for (int i = 0; i < records.Count && !cancelled; i++)
                     {
-                        var answer = new WebClient().DownloadString(WebConfigurationManager.AppSettings["GeocoderUrl"] + Uri.EscapeDataString(string.Join(", ", records[i].Values))).Split(',');
+                        var answer = client.DownloadString(WebConfigurationManager.AppSettings["GeocoderUrl"] + Uri.EscapeDataString(string.Join(", ", records[i].Values))).Split(',');
                         records[i]["Latitude"] = answer.First();
                         records[i]["Longitude"] = answer.Last();
                         geocodeProgressChanged(new GeocodeProgressChangedEventArgs("Geocoded " + (i + 1) + " of " + records.Count, (i + 1) * 100 / records.Count, taskId));
